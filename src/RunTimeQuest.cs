@@ -1,0 +1,7 @@
+public class RunTimeQuest : Quest
+{
+	public void CompleteActionQuest()
+	{
+		CompleteQuest();
+	}
+}

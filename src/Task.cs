@@ -1,0 +1,156 @@
+using System;
+using UnityEngine;
+
+public class Task : MonoBehaviour
+{
+	public GameObject particleEffect;
+
+	public GameObject mainObject;
+
+	public int taskNumber;
+
+	public int miniTaskNumber;
+
+	public string taskText;
+
+	public AudioClip taskClip;
+
+	public bool hideGameObjectOnCompletion;
+
+	private bool isTriggered;
+
+	public int maxMiniTasks = 4;
+
+	public int rewardValue = 1000;
+
+	public bool canPlaySound = true;
+
+	private void Start()
+	{
+		if (mainObject == null)
+		{
+			mainObject = base.gameObject;
+		}
+		if ((bool)mainObject.GetComponent<BoxCollider>())
+		{
+			isTriggered = mainObject.GetComponent<BoxCollider>().isTrigger;
+		}
+		else if ((bool)mainObject.GetComponent<SphereCollider>())
+		{
+			isTriggered = mainObject.GetComponent<SphereCollider>().isTrigger;
+		}
+		else if ((bool)mainObject.GetComponent<MeshCollider>())
+		{
+			isTriggered = false;
+		}
+		if (miniTaskNumber == -1 && Controller.IsTaskCompleted(taskNumber))
+		{
+			particleEffect.gameObject.SetActive(false);
+			HideMapIcon();
+			if (hideGameObjectOnCompletion)
+			{
+				base.gameObject.SetActive(false);
+			}
+			GetComponent<Task>().enabled = false;
+		}
+		else if (Controller.IsMiniTaskCompleted(taskNumber, miniTaskNumber))
+		{
+			particleEffect.gameObject.SetActive(false);
+			mainObject.SetActive(false);
+		}
+	}
+
+	private void OnTriggerEnter(Collider other)
+	{
+		if (isTriggered)
+		{
+			CheckCompletionTask(other.tag);
+		}
+	}
+
+	private void OnCollisionEnter(Collision other)
+	{
+		if (!isTriggered)
+		{
+			CheckCompletionTask(other.transform.tag);
+		}
+	}
+
+	private void CompleteTask()
+	{
+		Controller.CompleteTask(taskNumber);
+		GameController.SharedController().ShowTaskText(taskText);
+		Controller.UpdateCurrency(rewardValue);
+		GameController.SharedController().UpdateData(rewardValue, Constants.EnemyType.kEnemyNone, Constants.ExtraType.kExtraNone);
+		GetComponent<Task>().enabled = false;
+		HideMapIcon();
+		if (hideGameObjectOnCompletion && (bool)GetComponent<BoxCollider>())
+		{
+			GetComponent<BoxCollider>().enabled = false;
+		}
+	}
+
+	private void HideMapIcon()
+	{
+		if ((bool)GetComponent<bl_MiniMapItem>())
+		{
+			GetComponent<bl_MiniMapItem>().DestroyItem(true);
+			UnityEngine.Object.Destroy(GetComponent<bl_MiniMapItem>());
+		}
+	}
+
+	private void CheckCompletionTask(string tag)
+	{
+		if (!tag.Equals("Player"))
+		{
+			return;
+		}
+		particleEffect.gameObject.SetActive(false);
+		if (miniTaskNumber == -1)
+		{
+			if (!Controller.IsTaskCompleted(taskNumber))
+			{
+				if (canPlaySound)
+				{
+					GameController.SharedController().soundManager.PlayTaskSound(taskClip);
+				}
+				CompleteTask();
+			}
+			return;
+		}
+		if (Controller.IsMiniTaskCompleted(taskNumber, miniTaskNumber))
+		{
+			return;
+		}
+		Controller.CompleteMiniTask(taskNumber, miniTaskNumber);
+		if (hideGameObjectOnCompletion && (bool)GetComponent<BoxCollider>())
+		{
+			GetComponent<BoxCollider>().enabled = false;
+		}
+		bool flag = true;
+		for (int i = 1; i <= maxMiniTasks; i++)
+		{
+			if (!Controller.IsMiniTaskCompleted(taskNumber, i))
+			{
+				flag = false;
+				break;
+			}
+		}
+		if (flag)
+		{
+			if (canPlaySound)
+			{
+				GameController.SharedController().soundManager.PlayTaskSound(taskClip);
+			}
+			CompleteTask();
+		}
+	}
+
+	public void Activate()
+	{
+		if (!Controller.IsTaskCompleted(taskNumber))
+		{
+			base.gameObject.SetActive(true);
+		}
+	}
+}
