@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharacterEditor : MonoBehaviour
+{
+	public Material selectedMaterial;
+}
