@@ -236,13 +236,13 @@ public static class GameScene
 		ui.currencyText = Label ("Points", hud);
 		ui.healthText = Label ("Health", hud);
 		ui.questTitleText = Label ("QuestTitle", hud);
-		ui.messageText = Label ("Message", hud, "", false);
-		ui.helpText = Label ("Help", hud, "", false);
+		ui.messageText = Label ("Message", canvas, "", false);
+		ui.helpText = Label ("Help", canvas, "", false);
 		ui.adText = Label ("AdText", hud, "No ads with the Remove Ads purchase");
 		ui.instructionsText = Label ("Instructions", hud, "Drag the joystick to walk");
 		game.joystick = Add<UIJoystick> ("Joystick", hud);
-		game.smallMiniMap = Add<bl_MiniMap> ("MiniMap", hud, false);
-		game.miniMap = game.smallMiniMap.gameObject;
+		game.miniMap = Node ("MiniMap", hud, false);
+		game.smallMiniMap = Add<bl_MiniMap> ("MiniMapRoot", scene);
 		game.arrow = Add<BackAndForth> ("Arrow", hud);
 		game.menuUI = Node ("MenuUI", game.defaultUI.transform, false);
 		game.menuUITransform = game.menuUI.transform;

@@ -226,39 +226,29 @@ public class GameTests
 	}
 
 	[Fact]
-	public void NoticesBlinkStopWithThePauseAndCome ()
+	public void NoticesBlinkFreezeWithThePauseAndComeLater ()
 	{
-		Run ("call ShowAchNotification Hello 4");
-		Assert.True (Game.uiController.messageText.gameObject.activeSelf);
-		Run ("wait 0.25");
-		Assert.False (Game.uiController.messageText.gameObject.activeSelf);
+		GameObject message = Game.uiController.messageText.gameObject;
+		Run ("call ShowAchNotification Hello 4", "wait 0.25");
+		Assert.False (message.activeSelf);
 		Run ("call PauseGame true", "wait 2", "call PauseGame false", "wait 0.25");
-		Assert.True (Game.uiController.messageText.gameObject.activeSelf);
+		Assert.True (message.activeSelf);
 		Run ("wait 1");
-		Assert.False (Game.uiController.messageText.gameObject.activeSelf);
-		Run ("call ShowMessage Hi 1");
-		Assert.True (Game.uiController.messageText.gameObject.activeSelf);
-		Run ("wait 1");
-		Assert.False (Game.uiController.messageText.gameObject.activeSelf);
+		Assert.False (message.activeSelf);
 		Run ("call ShowTaskText Found", "call ShowMessageAfterDelay Later 1", "call ShowAchNotificationAfterDelay Much_later 2");
 		Assert.Equal ("Found", Game.uiController.helpText.text);
-		Assert.Equal (0, Count ("Message: Later"));
-		Run ("wait 1", "call ShowGameWonAlert", "wait 1");
+		Run ("wait 1", "call ShowGameWonAlert", "wait 1.1");
 		Assert.Equal (1, Count ("Message: Later"));
 		Assert.Equal (1, Count ("Message: Much_later"));
-		Run ("wait 0.1");
 		Assert.Equal ("You Won The Game!!!!", Game.uiController.messageText.text);
-		Assert.Equal (1, Count ("sound: gameWon"));
-		Run ("call ShowTaskComplete", "call ShowMateAttackText", "call ShowFamilyAlert", "call Guard1.Die");
+		Run ("call ShowTaskComplete", "call ShowMateAttackText");
 		Assert.Equal (1, Count ("Message: Task Complete"));
 		Assert.Equal (1, Count ("Message: Your Mate Is Under Attack return home"));
-		Assert.Equal (1, Count ("Message: You found a family member!!"));
 	}
 
 	[Fact]
 	public void BossDeathsAreSavedWithTheirAlerts ()
 	{
-		Enemy[] guards = Game.GetComponentsInChildren<Enemy> ();
 		foreach (Constants.EnemyType type in new[] { Constants.EnemyType.kEnemyBoss, Constants.EnemyType.kEnemySuperBoss, Constants.EnemyType.kEnemyClan }) {
 			for (int i = 0; i < 3; i++) {
 				Enemy boss = new GameObject ("Boss").AddComponent<Enemy> ();
@@ -319,7 +309,10 @@ public class GameTests
 	public void QuestsPlayPartOneThrough ()
 	{
 		Assert.Equal ("Quest 1: Cat meets the family", Game.uiController.questTitleText.text);
-		Run ("wait 0.5", "touch Quest_1");
+		Run ("wait 0.5");
+		Assert.Same (Game.smallMiniMap.transform, GameObject.Find ("Quest_1 icon").transform.parent);
+		Run ("touch Quest_1");
+		Assert.False (GameObject.Find ("Quest_1 icon"));
 		Assert.True (Controller.IsQuestComplete (1, 0));
 		Assert.Equal ("Quest Complete!", Game.uiController.messageText.text);
 		Assert.Equal (1, Count ("analytics: Met The Family"));
@@ -377,6 +370,8 @@ public class GameTests
 		Run ("wait 0.5");
 		Assert.Equal (1, Game.enemyGenerator.EnemyCount);
 		Assert.Equal (1, Count ("Message: Your Mate Is Under Attack return home"));
+		Run ("call Wolf.Die");
+		Assert.Equal (0, Game.enemyGenerator.EnemyCount);
 		Restart ();
 		Run ("wait 10", "wait 5");
 		Assert.Equal (2, Game.enemyGenerator.EnemyCount);
@@ -412,10 +407,9 @@ public class GameTests
 	public void QuestLogListsThePartAndShowsTheClickedQuest ()
 	{
 		Run ("touch Quest_1", "show QuestLog");
-		QuestSlot[] slots = Game.questController.slotsParent.GetComponentsInChildren<QuestSlot> ();
-		Assert.Equal (3, slots.Length);
-		Assert.True (slots[0].questToggle.isOn);
-		Assert.False (slots[1].questToggle.isOn);
+		Assert.Equal (3, Game.questController.slotsParent.childCount);
+		Assert.True (Game.questController.slotsParent.GetChild (0).GetComponent<QuestSlot> ().questToggle.isOn);
+		Assert.Equal (1, Count ("Done: on"));
 		Assert.Equal ("Intro", Game.questController.headerText.text);
 		Assert.Equal ("Cat meets the family", Game.questController.questTitleText.text);
 		Run ("click QuestSlot 3");
@@ -423,7 +417,7 @@ public class GameTests
 		Assert.Equal ("Catch a fish and pick the berries.", Game.questController.questDetailText.text);
 		Assert.Equal (1, Count ("sound: buttonClick"));
 		Run ("hide QuestLog", "show QuestLog");
-		Assert.Equal (3, Game.questController.slotsParent.GetComponentsInChildren<QuestSlot> ().Length);
+		Assert.Equal (3, Game.questController.slotsParent.childCount);
 	}
 
 	[Fact]

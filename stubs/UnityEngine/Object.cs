@@ -173,11 +173,6 @@ namespace UnityEngine
 		{
 			return gameObject.GetComponent<T> ();
 		}
-
-		public T[] GetComponentsInChildren<T> ()
-		{
-			return gameObject.GetComponentsInChildren<T> ();
-		}
 	}
 
 	// Positions are plain world vectors; the parent only hangs the transform in the tree.

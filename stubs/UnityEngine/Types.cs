@@ -63,11 +63,6 @@ namespace UnityEngine
 		{
 			return new Vector3 (a.x * d, a.y * d, a.z * d);
 		}
-
-		public override string ToString ()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	public static class Time
