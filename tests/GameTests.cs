@@ -332,7 +332,7 @@ public class GameTests
 		Assert.False (Game.gameUI.activeSelf);
 		Assert.True (Camera.main.GetComponent<CameraLookAt> ().enabled);
 		Run ("wait 0.5");
-		Assert.NotEqual (Vector3.zero, Camera.main.transform.position);
+		Assert.NotEqual (0, Camera.main.transform.position.y);
 		Run ("wait 1");
 		Assert.Equal ("Cutscenes Wolves", SceneManager.GetActiveScene ().name);
 		Assert.Equal (2, Controller.cutSceneStoryNumber);
