@@ -61,13 +61,13 @@ public static class GameScene
 			string[] xy = arg.Split (' ');
 			PointerEventData data = new PointerEventData { position = new Vector2 (float.Parse (xy[0], CultureInfo.InvariantCulture), float.Parse (xy[1], CultureInfo.InvariantCulture)) };
 			if (dragging)
-				joystick.OnDrag (data);
+				joystick.GetComponent<IDragHandler> ()?.OnDrag (data);
 			else
-				joystick.OnBeginDrag (data);
+				joystick.GetComponent<IBeginDragHandler> ()?.OnBeginDrag (data);
 			dragging = true;
 			break;
 		case "release":
-			joystick.OnEndDrag (new PointerEventData ());
+			joystick.GetComponent<IEndDragHandler> ()?.OnEndDrag (new PointerEventData ());
 			dragging = false;
 			break;
 		case "key":

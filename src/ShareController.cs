@@ -48,7 +48,7 @@ public class ShareController : MonoBehaviour
 			if (!File.Exists (path)) {
 				File.Create (path).Dispose ();
 			}
-			File.WriteAllBytes (path, bytes);
+			File.WriteAllBytes (path, bytes ?? new byte[0]);
 			AndroidJavaClass uriClass = new AndroidJavaClass ("android.net.Uri");
 			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject> ("parse", "file://" + path);
 			using (AndroidJavaClass ajc = new AndroidJavaClass ("com.ralvorix.sharelib.ShareController")) {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class UIJoystick : MonoBehaviour
+public class UIJoystick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
 	public event Action<Vector2> OnJoystickStart, OnJoystickMove, OnJoystickEnd;
 	public float radius = 100;

@@ -566,6 +566,11 @@ public class GameTests
 		share.SharingCompleteCallback = done => shared = done;
 		share.ShowView ("I am a cat");
 		Assert.Null (shared);
+		Application.platform = RuntimePlatform.Android;
+		Exception error = Record.Exception (() => share.ShowView ("I am a cat"));
+		Application.platform = RuntimePlatform.LinuxPlayer;
+		Assert.Null (error);
+		Assert.Empty (File.ReadAllBytes (Path.Combine (Application.persistentDataPath, "sharingImage.png")));
 		share.gameObject.SendMessage ("SharingComplete", "true");
 		Assert.True (shared);
 		share.gameObject.SendMessage ("SharingComplete", "false");

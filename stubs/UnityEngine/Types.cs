@@ -84,7 +84,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static readonly RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static readonly string persistentDataPath = Path.GetTempPath ();
 
 		public static void Quit ()

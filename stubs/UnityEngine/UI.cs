@@ -72,6 +72,21 @@ namespace UnityEngine.EventSystems
 	{
 		public Vector2 position;
 	}
+
+	public interface IBeginDragHandler
+	{
+		void OnBeginDrag (PointerEventData eventData);
+	}
+
+	public interface IDragHandler
+	{
+		void OnDrag (PointerEventData eventData);
+	}
+
+	public interface IEndDragHandler
+	{
+		void OnEndDrag (PointerEventData eventData);
+	}
 }
 
 namespace UnityEngine.SceneManagement
