@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -32,19 +31,18 @@ public class QuestController : MonoBehaviour
 
 	private void OnEnable()
 	{
-		int num = Controller.GetStoryNumber();
+		int storyNumber = Controller.GetStoryNumber();
 		for (int i = 0; i < questDetails.Length; i++)
 		{
 			QuestSlot questSlot = UnityEngine.Object.Instantiate(slotPrefab);
 			questSlot.transform.parent = slotsParent;
 			questSlot.transform.localScale = Vector3.one;
 			questSlot.transform.localPosition = new Vector3(questSlot.transform.localPosition.x, questSlot.transform.localPosition.y, 0f);
-			questSlot.Init(questDetails[i].questTitle, i, num);
-			QuestSlot questSlot2 = questSlot;
-			questSlot2.OnSelectAction = (Action<int, int>)Delegate.Combine(questSlot2.OnSelectAction, new Action<int, int>(OnSelectQuestSlot));
+			questSlot.Init(questDetails[i].questTitle, i, storyNumber);
+			questSlot.OnSelectAction += OnSelectQuestSlot;
 		}
-		headerText.text = storyController.GetStoryTitle(num);
-		OnSelectQuestSlot(num, 0);
+		headerText.text = storyController.GetStoryTitle(storyNumber);
+		OnSelectQuestSlot(storyNumber, 0);
 	}
 
 	private void OnDisable()
@@ -53,7 +51,7 @@ public class QuestController : MonoBehaviour
 		foreach (Transform item in slotsParent)
 		{
 			list.Add(item.gameObject);
-			item.GetComponent<QuestSlot>().OnSelectAction = (Action<int, int>)Delegate.Remove(item.GetComponent<QuestSlot>().OnSelectAction, new Action<int, int>(OnSelectQuestSlot));
+			item.GetComponent<QuestSlot>().OnSelectAction -= OnSelectQuestSlot;
 		}
 		list.ForEach(delegate(GameObject child)
 		{
