@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class Quest : MonoBehaviour
@@ -82,11 +83,11 @@ public class Quest : MonoBehaviour
 			{
 				onQuestComplete(storyNumber, questIndex, this);
 			}
-			while (base.transform.childCount > 0)
+			while (transform.childCount > 0)
 			{
-				base.transform.GetChild(base.transform.childCount - 1).SetParent(base.transform.parent);
+				transform.GetChild(transform.childCount - 1).SetParent(transform.parent);
 			}
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -102,19 +103,19 @@ public class Quest : MonoBehaviour
 		{
 			if (destroyRemainingQuestItems)
 			{
-				System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
-				foreach (Transform item in base.transform)
+				List<GameObject> list = new List<GameObject>();
+				foreach (Transform item in transform)
 				{
 					list.Add(item.gameObject);
-					if ((bool)item.gameObject.GetComponent<bl_MiniMapItem>())
+					if (item.gameObject.GetComponent<bl_MiniMapItem>())
 					{
 						item.gameObject.GetComponent<bl_MiniMapItem>().DestroyItem(true);
-						UnityEngine.Object.Destroy(item.gameObject.GetComponent<bl_MiniMapItem>());
+						Destroy(item.gameObject.GetComponent<bl_MiniMapItem>());
 					}
 				}
 				list.ForEach(delegate(GameObject child)
 				{
-					UnityEngine.Object.Destroy(child);
+					Destroy(child);
 				});
 			}
 			CompleteQuest();
@@ -130,7 +131,7 @@ public class Quest : MonoBehaviour
 		if (mapItem != null)
 		{
 			mapItem.DestroyItem(true);
-			UnityEngine.Object.Destroy(mapItem);
+			Destroy(mapItem);
 		}
 	}
 
@@ -138,7 +139,7 @@ public class Quest : MonoBehaviour
 	{
 		if (miniMapGraphicPrefab != null && miniMapIcon != null)
 		{
-			mapItem = base.gameObject.AddComponent<bl_MiniMapItem>();
+			mapItem = gameObject.AddComponent<bl_MiniMapItem>();
 			mapItem.GraphicPrefab = miniMapGraphicPrefab;
 			mapItem.Icon = miniMapIcon;
 			mapItem.Size = 10f;

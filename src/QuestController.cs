@@ -34,7 +34,7 @@ public class QuestController : MonoBehaviour
 		int storyNumber = Controller.GetStoryNumber();
 		for (int i = 0; i < questDetails.Length; i++)
 		{
-			QuestSlot questSlot = UnityEngine.Object.Instantiate(slotPrefab);
+			QuestSlot questSlot = Instantiate(slotPrefab);
 			questSlot.transform.parent = slotsParent;
 			questSlot.transform.localScale = Vector3.one;
 			questSlot.transform.localPosition = new Vector3(questSlot.transform.localPosition.x, questSlot.transform.localPosition.y, 0f);
@@ -55,7 +55,7 @@ public class QuestController : MonoBehaviour
 		}
 		list.ForEach(delegate(GameObject child)
 		{
-			UnityEngine.Object.Destroy(child);
+			Destroy(child);
 		});
 	}
 

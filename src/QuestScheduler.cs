@@ -26,7 +26,7 @@ public class QuestScheduler : MonoBehaviour
 			UnityEngine.Object @object = Resources.Load("Stories/" + currentStoryNumber + "/Quest_" + (questNumberToSetup + 1), typeof(RunTimeQuest));
 			if (@object != null)
 			{
-				RunTimeQuest runTimeQuest = UnityEngine.Object.Instantiate(@object) as RunTimeQuest;
+				RunTimeQuest runTimeQuest = Instantiate(@object) as RunTimeQuest;
 				if (runTimeQuest.questTitle.Contains("CharacterName"))
 				{
 					runTimeQuest.questTitle = runTimeQuest.questTitle.Replace("CharacterName", "Cat");
@@ -65,7 +65,7 @@ public class QuestScheduler : MonoBehaviour
 			UnityEngine.Object object2 = Resources.Load("Stories/" + currentStoryNumber + "/Quest_" + 1, typeof(GameObject));
 			if (object2 != null)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(object2) as GameObject;
+				GameObject gameObject = Instantiate(object2) as GameObject;
 				gameObject.transform.localScale = Vector3.one;
 			}
 		}
@@ -90,7 +90,7 @@ public class QuestScheduler : MonoBehaviour
 	private SceneQuest GetSceneQuest(int storyNumber, int questIndex)
 	{
 		SceneQuest result = null;
-		SceneQuest[] array = UnityEngine.Object.FindObjectsOfType<SceneQuest>();
+		SceneQuest[] array = FindObjectsOfType<SceneQuest>();
 		for (int i = 0; i < array.Length; i++)
 		{
 			if (array[i] == null)

@@ -26,7 +26,7 @@ public class QuestSlot : MonoBehaviour
 			{
 				OnSelectAction(storyNumber, questIndex);
 			}
-			if ((bool)GameController.SharedController())
+			if (GameController.SharedController())
 			{
 				GameController.SharedController().soundManager.PlayButtonClickSound();
 			}

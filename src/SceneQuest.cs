@@ -13,11 +13,11 @@ public class SceneQuest : Quest
 	{
 		if (Controller.IsQuestComplete(externalStoryNumber, externalQuestIndex))
 		{
-			UnityEngine.Object.Destroy(this);
+			Destroy(this);
 		}
 		else
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 
@@ -34,10 +34,10 @@ public class SceneQuest : Quest
 		}
 		for (int i = 0; i < indicatorsTransforms.Length; i++)
 		{
-			if ((bool)indicatorsTransforms[i].GetComponent<bl_MiniMapItem>())
+			if (indicatorsTransforms[i].GetComponent<bl_MiniMapItem>())
 			{
 				indicatorsTransforms[i].GetComponent<bl_MiniMapItem>().DestroyItem(true);
-				UnityEngine.Object.Destroy(indicatorsTransforms[i].GetComponent<bl_MiniMapItem>());
+				Destroy(indicatorsTransforms[i].GetComponent<bl_MiniMapItem>());
 			}
 		}
 	}

@@ -10,7 +10,7 @@ public class SubMiniQuestCounter : MonoBehaviour
 
 	private void Start()
 	{
-		subMiniQuests = base.gameObject.GetComponentsInChildren<SubMiniQuest>();
+		subMiniQuests = gameObject.GetComponentsInChildren<SubMiniQuest>();
 		for (int i = 0; i < subMiniQuests.Length; i++)
 		{
 			subMiniQuests[i].onSubMiniQuestComplete += MiniQuestComplete;

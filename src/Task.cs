@@ -29,17 +29,17 @@ public class Task : MonoBehaviour
 	{
 		if (mainObject == null)
 		{
-			mainObject = base.gameObject;
+			mainObject = gameObject;
 		}
-		if ((bool)mainObject.GetComponent<BoxCollider>())
+		if (mainObject.GetComponent<BoxCollider>())
 		{
 			isTriggered = mainObject.GetComponent<BoxCollider>().isTrigger;
 		}
-		else if ((bool)mainObject.GetComponent<SphereCollider>())
+		else if (mainObject.GetComponent<SphereCollider>())
 		{
 			isTriggered = mainObject.GetComponent<SphereCollider>().isTrigger;
 		}
-		else if ((bool)mainObject.GetComponent<MeshCollider>())
+		else if (mainObject.GetComponent<MeshCollider>())
 		{
 			isTriggered = false;
 		}
@@ -49,7 +49,7 @@ public class Task : MonoBehaviour
 			HideMapIcon();
 			if (hideGameObjectOnCompletion)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 			GetComponent<Task>().enabled = false;
 		}
@@ -84,7 +84,7 @@ public class Task : MonoBehaviour
 		GameController.SharedController().UpdateData(rewardValue, Constants.EnemyType.kEnemyNone, Constants.ExtraType.kExtraNone);
 		GetComponent<Task>().enabled = false;
 		HideMapIcon();
-		if (hideGameObjectOnCompletion && (bool)GetComponent<BoxCollider>())
+		if (hideGameObjectOnCompletion && GetComponent<BoxCollider>())
 		{
 			GetComponent<BoxCollider>().enabled = false;
 		}
@@ -92,10 +92,10 @@ public class Task : MonoBehaviour
 
 	private void HideMapIcon()
 	{
-		if ((bool)GetComponent<bl_MiniMapItem>())
+		if (GetComponent<bl_MiniMapItem>())
 		{
 			GetComponent<bl_MiniMapItem>().DestroyItem(true);
-			UnityEngine.Object.Destroy(GetComponent<bl_MiniMapItem>());
+			Destroy(GetComponent<bl_MiniMapItem>());
 		}
 	}
 
@@ -123,7 +123,7 @@ public class Task : MonoBehaviour
 			return;
 		}
 		Controller.CompleteMiniTask(taskNumber, miniTaskNumber);
-		if (hideGameObjectOnCompletion && (bool)GetComponent<BoxCollider>())
+		if (hideGameObjectOnCompletion && GetComponent<BoxCollider>())
 		{
 			GetComponent<BoxCollider>().enabled = false;
 		}
@@ -150,7 +150,7 @@ public class Task : MonoBehaviour
 	{
 		if (!Controller.IsTaskCompleted(taskNumber))
 		{
-			base.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 		}
 	}
 }

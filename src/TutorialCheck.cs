@@ -6,9 +6,9 @@ public class TutorialCheck : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if ((bool)GameController.SharedController())
+		if (GameController.SharedController())
 		{
-			GameController.SharedController().tutorialController.CheckForTutorial(base.transform.name, shouldPauseGame);
+			GameController.SharedController().tutorialController.CheckForTutorial(transform.name, shouldPauseGame);
 		}
 	}
 }
