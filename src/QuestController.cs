@@ -192,11 +192,11 @@ public class QuestController : MonoBehaviour
 	{
 		int storyNumber = Controller.GetStoryNumber();
 		string path = "Stories/" + storyNumber;
-		Quest[] array = Resources.LoadAll<Quest>(path);
-		questDetails = new QuestDetails[array.Length];
+		Quest[] quests = Resources.LoadAll<Quest>(path);
+		questDetails = new QuestDetails[quests.Length];
 		for (int i = 0; i < questDetails.Length; i++)
 		{
-			questDetails[i] = new QuestDetails(array[i].questTitle, array[i].questDescription);
+			questDetails[i] = new QuestDetails(quests[i].questTitle, quests[i].questDescription);
 		}
 	}
 

@@ -23,10 +23,10 @@ public class QuestScheduler : MonoBehaviour
 		int questNumberToSetup = questController.GetQuestNumberToSetup();
 		if (questNumberToSetup > -1)
 		{
-			UnityEngine.Object @object = Resources.Load("Stories/" + currentStoryNumber + "/Quest_" + (questNumberToSetup + 1), typeof(RunTimeQuest));
-			if (@object != null)
+			UnityEngine.Object questPrefab = Resources.Load("Stories/" + currentStoryNumber + "/Quest_" + (questNumberToSetup + 1), typeof(RunTimeQuest));
+			if (questPrefab != null)
 			{
-				RunTimeQuest runTimeQuest = Instantiate(@object) as RunTimeQuest;
+				RunTimeQuest runTimeQuest = Instantiate(questPrefab) as RunTimeQuest;
 				if (runTimeQuest.questTitle.Contains("CharacterName"))
 				{
 					runTimeQuest.questTitle = runTimeQuest.questTitle.Replace("CharacterName", "Cat");
@@ -62,11 +62,11 @@ public class QuestScheduler : MonoBehaviour
 		}
 		else if (currentStoryNumber == 14)
 		{
-			UnityEngine.Object object2 = Resources.Load("Stories/" + currentStoryNumber + "/Quest_" + 1, typeof(GameObject));
-			if (object2 != null)
+			UnityEngine.Object questPrefab = Resources.Load("Stories/" + currentStoryNumber + "/Quest_" + 1, typeof(GameObject));
+			if (questPrefab != null)
 			{
-				GameObject gameObject = Instantiate(object2) as GameObject;
-				gameObject.transform.localScale = Vector3.one;
+				GameObject questObject = Instantiate(questPrefab) as GameObject;
+				questObject.transform.localScale = Vector3.one;
 			}
 		}
 	}
@@ -77,9 +77,9 @@ public class QuestScheduler : MonoBehaviour
 		{
 			quest.onQuestComplete -= OnQuestComplete;
 		}
-		bool flag = questController.CompleteQuest(storyNumber, questIndex);
+		bool isStoryComplete = questController.CompleteQuest(storyNumber, questIndex);
 		GameController.SharedController().ShowAchNotification("Quest Complete!", 10);
-		if (flag)
+		if (isStoryComplete)
 		{
 			GameController.SharedController().ShowTipText("Part " + storyNumber + " Complete!", 5f);
 			GameController.SharedController().uiController.HideInstructionsText();
@@ -90,16 +90,16 @@ public class QuestScheduler : MonoBehaviour
 	private SceneQuest GetSceneQuest(int storyNumber, int questIndex)
 	{
 		SceneQuest result = null;
-		SceneQuest[] array = FindObjectsOfType<SceneQuest>();
-		for (int i = 0; i < array.Length; i++)
+		SceneQuest[] sceneQuests = FindObjectsOfType<SceneQuest>();
+		for (int i = 0; i < sceneQuests.Length; i++)
 		{
-			if (array[i] == null)
+			if (sceneQuests[i] == null)
 			{
 				continue;
 			}
-			if (array[i].externalStoryNumber == storyNumber && array[i].externalQuestIndex == questIndex)
+			if (sceneQuests[i].externalStoryNumber == storyNumber && sceneQuests[i].externalQuestIndex == questIndex)
 			{
-				result = array[i];
+				result = sceneQuests[i];
 				break;
 			}
 		}

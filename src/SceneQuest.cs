@@ -46,15 +46,15 @@ public class SceneQuest : Quest
 	{
 		if (miniMapGraphicPrefab != null && miniMapIcon != null)
 		{
-			bl_MiniMapItem bL_MiniMapItem = obj.AddComponent<bl_MiniMapItem>();
-			bL_MiniMapItem.GraphicPrefab = miniMapGraphicPrefab;
-			bL_MiniMapItem.Icon = miniMapIcon;
-			bL_MiniMapItem.Size = 10f;
-			bL_MiniMapItem.OffScreen = false;
-			bL_MiniMapItem.isInteractable = false;
-			bL_MiniMapItem.BorderOffScreen = 0.01f;
-			bL_MiniMapItem.OffScreenSize = 10f;
-			bL_MiniMapItem.m_Effect = ItemEffect.None;
+			bl_MiniMapItem mapItem = obj.AddComponent<bl_MiniMapItem>();
+			mapItem.GraphicPrefab = miniMapGraphicPrefab;
+			mapItem.Icon = miniMapIcon;
+			mapItem.Size = 10f;
+			mapItem.OffScreen = false;
+			mapItem.isInteractable = false;
+			mapItem.BorderOffScreen = 0.01f;
+			mapItem.OffScreenSize = 10f;
+			mapItem.m_Effect = ItemEffect.None;
 		}
 	}
 

@@ -127,16 +127,16 @@ public class Task : MonoBehaviour
 		{
 			GetComponent<BoxCollider>().enabled = false;
 		}
-		bool flag = true;
+		bool allMiniTasksCompleted = true;
 		for (int i = 1; i <= maxMiniTasks; i++)
 		{
 			if (!Controller.IsMiniTaskCompleted(taskNumber, i))
 			{
-				flag = false;
+				allMiniTasksCompleted = false;
 				break;
 			}
 		}
-		if (flag)
+		if (allMiniTasksCompleted)
 		{
 			if (canPlaySound)
 			{
