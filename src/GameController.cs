@@ -87,9 +87,8 @@ public class GameController : MonoBehaviour
 		achLabelShowCount = 0;
 		helpLabelShowCount = 0;
 
-		int level_x = Controller.GetLevel ();
 		uiController.UpdateGameplayLevel ();
-		prevLevel = level_x;
+		prevLevel = Controller.GetLevel ();
 
 		UpdateData (0, Constants.EnemyType.kEnemyNone, Constants.ExtraType.kExtraNone);
 		state = Constants.GameState.kGameStateNotStarted;
@@ -379,8 +378,7 @@ public class GameController : MonoBehaviour
 		if (level > prevLevel) {
 			prevLevel = level;
 			soundManager.PlayLevelUpSound ();
-			int val_n = 5;
-            string temptext = "Level Up";
+            string levelUpText = "Level Up";
             if (level == 5)
             {
             }
@@ -388,7 +386,7 @@ public class GameController : MonoBehaviour
             {
             }
 
-            ShowAchNotification (temptext, val_n);
+            ShowAchNotification (levelUpText);
 		}
 
 		if (val > 0 && Controller.GetGameType () == Constants.GameType.kGameTypeBattles) {
@@ -474,14 +472,14 @@ public class GameController : MonoBehaviour
     
 	public void AskForHelp ()
 	{
-		Constants.HelpState state = player.CallFamilyMembers();
-		if (player.State != Constants.PlayerState.kPlayerDead && state != Constants.HelpState.kHelpNoEnemy) {
-            string tempStr = "You don't have any Soliders yet";
-            if (state == Constants.HelpState.kHelpOn) {
-				tempStr = "Help is on the Way";
+		Constants.HelpState helpState = player.CallFamilyMembers();
+		if (player.State != Constants.PlayerState.kPlayerDead && helpState != Constants.HelpState.kHelpNoEnemy) {
+            string helpText = "You don't have any Soliders yet";
+            if (helpState == Constants.HelpState.kHelpOn) {
+				helpText = "Help is on the Way";
 			}
             soundManager.PlayCallSound();
-            uiController.SetHelpText(tempStr);
+            uiController.SetHelpText(helpText);
             uiController.ShowHelpText();
 			CancelInvoke ("RemoveHelpLabel");
 			Invoke ("RemoveHelpLabel", 2);
@@ -685,7 +683,7 @@ public class GameController : MonoBehaviour
 
 	public void ChangeQuality (bool reScaleUI)
 	{
-		if ((int)Controller.GetQuality () != 0 || Application.platform == RuntimePlatform.Android)
+		if (Controller.GetQuality () != Constants.Quality.kQualityHigh || Application.platform == RuntimePlatform.Android)
 			shadowsLight.shadows = LightShadows.None;
 		else
 			shadowsLight.shadows = LightShadows.Hard;
