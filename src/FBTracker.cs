@@ -3,10 +3,6 @@ using Facebook.Unity;
 
 public class FBTracker : MonoBehaviour
 {
-    static InitDelegate dg;
-
-    static InitDelegate dh;
-
     void Awake()
     {
         if (FB.IsInitialized)
